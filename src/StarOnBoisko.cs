@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the Przeciwnik behaviour unchanged.
+/// </summary>
+public class StarOnBoisko : Przeciwnik {	
+}

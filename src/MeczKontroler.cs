@@ -136,7 +136,7 @@ public class MeczKontroler : MonoBehaviour {
         LeanTween.scale(panelPorazki, new Vector3(1, 1, 1), 1);
         PauseGame();
         Text powodText = GameObject.Find("Powod").GetComponent<Text>();
-        
+        powodText.text = powod;
 
     }
 

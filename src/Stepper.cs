@@ -15,6 +15,9 @@ public class Stepper : Przeciwnik
 		base.Start();
 
 		czas = czas * GameKontroler.Szybkosc;
+		leftColider = transform.FindChild("left").gameObject;
+		centerColider = transform.FindChild("center").gameObject;
+		rightColider = transform.FindChild("right").gameObject;
 		
 		// The Spine event names "left", "center" and "right" must match those in the skeleton
 		// data.

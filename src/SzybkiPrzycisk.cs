@@ -59,6 +59,7 @@ public class SzybkiPrzycisk : MonoBehaviour, IPointerClickHandler {
         button.interactable = isEnabled;
         if(IsEnabled())
         {
+            WystartujMigniecie();
         }
         
         Debug.Log("Szybki przycisk Enabled: " + e);

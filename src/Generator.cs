@@ -199,7 +199,7 @@ public class Generator : MonoBehaviour
 		{
 			int r = UnityEngine.Random.Range(0, 100000);
 			
-			if(r < 10000*level.SzansaNakolejnegoPrzeciwnika)
+			if(r < 1000*level.SzansaNakolejnegoPrzeciwnika)
 			{
 				return(true);
 			}

@@ -72,16 +72,18 @@ public static class Program
         return g;
     }
 
+    // Delivered within the next frame, after Start, as Unity's EventSystem does.
     static void Klik(string nazwa)
     {
         var g = Znajdz(nazwa);
-        if (g != null)
-            foreach (var h in g.GetComponents<IPointerClickHandler>())
+        Engine.Frame(() =>
+        {
+            foreach (var h in g?.GetComponents<IPointerClickHandler>() ?? new IPointerClickHandler[0])
             {
                 try { h.OnPointerClick(new PointerEventData(null)); }
                 catch (Exception e) { Debug.LogError(e.GetType().Name + ": " + e.Message); }
             }
-        Engine.Frame();
+        });
     }
 
     // Finger down in one frame, up in the next.

@@ -213,7 +213,8 @@ namespace UnityEngine
             catch (Exception e) { return (string.Empty, e.Message); }
         }
 
-        public bool isDone => request.IsCompleted;
+        // While the answer is pending, a frame lasts its real 1/30 s, as on a device.
+        public bool isDone => request.Wait(TimeSpan.FromSeconds(Time.deltaTime));
         public string text => request.Result.text;
         public string error => request.Result.error;
     }

@@ -43,6 +43,28 @@ public class MeczTests : TestGry
     }
 
     [Fact]
+    public void RzadMaKolejnegoPrzeciwnikaZSzansaPoziomuIBezPowtorzenOgraniczonych()
+    {
+        // Level 3: a second opponent joins a row at 35%, two lanes at most, one Biegacz, Stepper or Oracz a row.
+        GameKontroler.Level = 3;
+        Scena("Prototyp.0.2");
+        K("click Panel Start");
+        var rzedy = new List<string[]>();
+        for (int i = 0; i < 1500 && O("Bramka") == null; i++)
+        {
+            var nowe = Object.FindObjectsOfType<Przeciwnik>().Where(p => p.name != "gwiazdka").ToArray();
+            if (nowe.Length > 0) rzedy.Add(nowe.Select(p => p.name).ToArray());
+            foreach (var p in Object.FindObjectsOfType<Przeciwnik>()) Object.Destroy(p.gameObject);
+            Engine.Frame();
+        }
+        Assert.Equal(14, rzedy.Sum(r => r.Length));
+        Assert.Contains(rzedy, r => r.Length == 2);
+        Assert.True(rzedy.Count(r => r.Length == 1) > 4);
+        foreach (var jeden in new[] { "Biegacz", "Stepper", "Oracz" })
+            Assert.All(rzedy, r => Assert.True(r.Count(n => n == jeden) <= 1));
+    }
+
+    [Fact]
     public void TapZmieniaPasWZakresieASwipeSkacze()
     {
         GameKontroler.ZakresRuchu = 2;
@@ -172,9 +194,34 @@ public class MeczTests : TestGry
         Assert.Equal(4, GameKontroler.PodajNeajlepszyWynik());
 
         // The points wait for the ranking screen, which shows them as it sends them.
-        System.Environment.SetEnvironmentVariable("RANKING_URL", "http://127.0.0.1:9/");
+        System.Environment.SetEnvironmentVariable("RANKING_URL", $"http://127.0.0.1:{WolnyPort()}/");
         Scena("Ranking");
         Assert.Equal("+4", O("PointsPopup(Clone)").transform.FindChild("Text").GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void PorazkaOddajeSamePunktyANajlepszyWynikTylkoWyzszy()
+    {
+        PlayerPrefs.SetInt("KLUCZ_SCORE", 9);
+        Scena("Prototyp.0.2");
+        for (int gole = 0; gole < 2; gole++)
+        {
+            DoStrzalu();
+            K("click Przycisk 5", "wait 6", "click Nastepny Poziom");
+        }
+        Porazka();
+        K("click Menu");
+        System.Environment.SetEnvironmentVariable("RANKING_URL", $"http://127.0.0.1:{WolnyPort()}/");
+        Scena("Ranking");
+        Assert.Equal("+2", O("PointsPopup(Clone)").transform.FindChild("Text").GetComponent<Text>().text);
+
+        Scena("Prototyp.0.2");
+        for (int gole = 0; gole < 2; gole++)
+        {
+            DoStrzalu();
+            K("click Przycisk 5", "wait 6", gole == 0 ? "click Nastepny Poziom" : "click Biore To Co Jest");
+        }
+        Assert.Equal(9, GameKontroler.PodajNeajlepszyWynik());
     }
 
     [Fact]

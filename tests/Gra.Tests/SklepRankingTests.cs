@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Threading;
 using Spine.Unity;
 using UnityEngine;
@@ -36,15 +34,6 @@ public class SklepRankingTests : TestGry
         K("click RateUs", "slider Scrollbar 0.25", "slider Scrollbar 0.5", "click ShopWybierz");
         Assert.Equal("Prototyp.0.2", Engine.SceneName);
         Assert.Equal("Napoleon", O("Gracz").GetComponentInChildren<SkeletonAnimation>().skeleton.Skin);
-    }
-
-    static int WolnyPort()
-    {
-        var l = new TcpListener(IPAddress.Loopback, 0);
-        l.Start();
-        int port = ((IPEndPoint)l.LocalEndpoint).Port;
-        l.Stop();
-        return port;
     }
 
     [Fact]

@@ -1,5 +1,7 @@
 using System.Globalization;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -56,6 +58,16 @@ public abstract class TestGry
             foreach (var p in Object.FindObjectsOfType<Przeciwnik>()) Object.Destroy(p.gameObject);
             Engine.Frame();
         }
+    }
+
+    /// A loopback port that nothing listens on.
+    protected static int WolnyPort()
+    {
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        return port;
     }
 
     protected static void Porazka()

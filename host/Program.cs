@@ -29,6 +29,16 @@ public static class Program
     /// Runs one command; false when the host should end.
     public static bool Komenda(string linia)
     {
+        try { return Wykonaj(linia); }
+        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
+        {
+            Console.WriteLine("Bad command: " + linia);
+            return true;
+        }
+    }
+
+    static bool Wykonaj(string linia)
+    {
         var s = linia.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (s.Length == 0) return true;
         string nazwa = linia.Trim().Substring(s[0].Length).Trim();

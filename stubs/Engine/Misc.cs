@@ -12,7 +12,7 @@ namespace UnityEngine
 {
     public enum SystemLanguage { English, French, German, Polish, Unknown }
 
-    public enum KeyCode { None, Escape, Space, Return }
+    public enum KeyCode { None, Escape }
 
     public static class Debug
     {
@@ -162,10 +162,10 @@ namespace UnityEngine
         }
     }
 
+    /// No clips are played here.
     public class Animation : Behaviour
     {
-        public bool isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public void Stop() { }
     }
 
     public class AudioSource : Behaviour
@@ -175,10 +175,10 @@ namespace UnityEngine
         public void Stop() => isPlaying = false;
     }
 
+    /// Particles are not simulated.
     public class ParticleSystem : Component
     {
-        public int particleCount;
-        public void Emit(int count) => particleCount += count;
+        public void Emit(int count) { }
     }
 
     public class SpriteRenderer : Component

@@ -52,9 +52,8 @@ public static class Program
                 Engine.Frame();
                 break;
             case "slider":
-                var g = Znajdz(string.Join(" ", s.Skip(1).SkipLast(1)));
-                if (g?.GetComponent<Slider>() is Slider slider) slider.value = Liczba(s.Last());
-                else if (g?.GetComponent<Scrollbar>() is Scrollbar pasek) pasek.value = Liczba(s.Last());
+                var suwak = Znajdz(string.Join(" ", s.Skip(1).SkipLast(1)))?.GetComponent<Slider>();
+                if (suwak != null) suwak.value = Liczba(s.Last());
                 Engine.Frame();
                 break;
             case "dropdown":
@@ -125,8 +124,8 @@ public static class Program
         Text t => $"text=\"{t.text}\"" + Alfa(t.color),
         Image i => $"image={i.sprite?.name}" + (i.fillAmount < 1 ? $" fill={i.fillAmount:F2}" : "") + Alfa(i.color),
         Button b => "button" + (b.interactable ? "" : "(off)") + (b.colors.normalColor != Color.white ? " color=" + Hex(b.colors.normalColor) : ""),
-        Slider s => "slider=" + s.value,
         Scrollbar s => "scrollbar=" + s.value,
+        Slider s => "slider=" + s.value,
         Dropdown d => "dropdown=" + d.value,
         AudioSource a => "audio=" + (a.isPlaying ? "playing" : "stopped"),
         SkeletonAnimation s => $"spine={s.state.Current} skin={s.skeleton.Skin}" + (s.skeleton.FlipX ? " flipX" : "") +

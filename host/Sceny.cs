@@ -162,8 +162,9 @@ public static class Sceny
         bramka.AddComponent<Bramka>();
         Obiekt("CzasNaStrzal", bramka.transform).AddComponent<BoxCollider>().size = new Vector3(1, 2, 12);
         var bramkarz = Obiekt("Bramkarz", bramka.transform, new Vector3(-0.5f, 0, 0));
-        bramkarz.AddComponent<SkeletonAnimation>().animations = Animacje("stoi", "akcja");
-        bramkarz.GetComponent<SkeletonAnimation>().startingAnimation = "stoi";
+        var spineBramkarza = bramkarz.AddComponent<SkeletonAnimation>();
+        spineBramkarza.animations = Animacje("stoi", "akcja");
+        spineBramkarza.startingAnimation = "stoi";
         var punkty = pilka.AddComponent<Pilka>().punty;
         for (int i = 0; i < 3; i++) punkty.Add(Obiekt("PunktPilki" + i, bramka.transform, new Vector3(0, 1.5f - i * 0.5f, 1 - i)));
 

@@ -93,17 +93,10 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Scrollbar : Selectable
+    // Its value and event work as a Slider's.
+    public class Scrollbar : Slider
     {
-        float current;
         public int numberOfSteps;
-        public UnityEvent<float> onValueChanged = new UnityEvent<float>();
-
-        public float value
-        {
-            get => current;
-            set { if (current != value) { current = value; onValueChanged.Invoke(value); } }
-        }
     }
 
     public class Dropdown : Selectable

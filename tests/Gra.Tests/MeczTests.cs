@@ -196,7 +196,7 @@ public class MeczTests : TestGry
         // The points wait for the ranking screen, which shows them as it sends them.
         System.Environment.SetEnvironmentVariable("RANKING_URL", $"http://127.0.0.1:{WolnyPort()}/");
         Scena("Ranking");
-        Assert.Equal("+4", O("PointsPopup(Clone)").transform.FindChild("Text").GetComponent<Text>().text);
+        Assert.Equal("+4", Popup("PointsPopup"));
     }
 
     [Fact]
@@ -213,7 +213,7 @@ public class MeczTests : TestGry
         K("click Menu");
         System.Environment.SetEnvironmentVariable("RANKING_URL", $"http://127.0.0.1:{WolnyPort()}/");
         Scena("Ranking");
-        Assert.Equal("+2", O("PointsPopup(Clone)").transform.FindChild("Text").GetComponent<Text>().text);
+        Assert.Equal("+2", Popup("PointsPopup"));
 
         Scena("Prototyp.0.2");
         for (int gole = 0; gole < 2; gole++)
@@ -239,7 +239,7 @@ public class MeczTests : TestGry
         Porazka();
         Assert.Null(O("Jeszcze Raz"));
         K("click Kontynuuj");
-        Assert.Equal("You don't have enough Stars.", O("InfoPopup(Clone)").transform.FindChild("Text").GetComponent<Text>().text);
+        Assert.Equal("You don't have enough Stars.", Popup("InfoPopup"));
         GameKontroler.DodajWalutePremium(60);
         K("click Kontynuuj");
         Assert.Equal(10, Gwiazdki);

@@ -79,7 +79,7 @@ public class MenuTests : TestGry
         GameKontroler.Level = 5;
         Scena("MainMenu");
         O("Testuj").GetComponent<Button>().onClick.Invoke();
-        Assert.Equal("Loading ...", O("LoadingBar(Clone)").transform.FindChild("Text").GetComponent<Text>().text);
+        Assert.Equal("Loading ...", Popup("LoadingBar"));
         Engine.Frame();
         Assert.Equal("Prototyp.0.2", Engine.SceneName);
         Assert.Equal(5, GameKontroler.Level);

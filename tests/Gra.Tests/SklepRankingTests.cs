@@ -10,8 +10,6 @@ using Xunit;
 
 public class SklepRankingTests : TestGry
 {
-    static string Popup(string nazwa) => O(nazwa + "(Clone)")?.transform.FindChild("Text").GetComponent<Text>().text;
-
     [Fact]
     public void SklepKupnoZaGwiazdkiOcenaINowySkin()
     {

@@ -35,6 +35,7 @@ public abstract class TestGry
 
     protected static GameObject O(string nazwa) => GameObject.Find(nazwa);
     protected static string Tekst(string nazwa) => O(nazwa)?.GetComponent<Text>().text;
+    protected static string Popup(string nazwa) => O(nazwa + "(Clone)")?.transform.FindChild("Text").GetComponent<Text>().text;
     protected static int Gwiazdki => GameKontroler.PodajWaluteprmium();
 
     /// An opponent of that kind where the Generator puts one, in lane z.

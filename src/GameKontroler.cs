@@ -569,8 +569,10 @@ public class GameKontroler : MonoBehaviour
     IEnumerator UkryjGoalsPopup()
     {
         yield return new WaitForSeconds(3);
-        LeanTween.scale(p, new Vector3(0, 0, 0), 1f);
+        LeanTween.scale(p, new Vector3(0, 0, 0), 1f).setOnComplete(o => Destroy((GameObject)o), p);
         LeanTween.rotate(p, new Vector3(0, 0, -720), 1f);
+        // Released at once, so the goal panel's popups show while this one shrinks.
+        p = null;
         // A MeczKontroler must be in the scene, or this throws.
         MeczKontroler mecz = FindObjectOfType<MeczKontroler>();
         mecz.PokazPanelGola();

@@ -157,6 +157,10 @@ public class MeczTests : TestGry
         K("wait 3.5");
         Assert.Equal("1x1", Tekst("WynikKoncowy"));
         Assert.Equal(200, Gwiazdki);
+        // The goal popup makes way for the first-game bonus, and goes once it has shrunk.
+        Assert.Equal("+200", Popup("StarPopup"));
+        K("wait 1");
+        Assert.Null(O("GoalPopup(Clone)"));
     }
 
     [Fact]

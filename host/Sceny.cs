@@ -184,7 +184,7 @@ public static class Sceny
         Tekst("Napis", Przycisk("Panel Start", c, mecz.OnPanelStartClick).transform, "Tap to start");
         var porazka = Ui("Panel Porazki", c).transform;
         Przycisk("Jeszcze Raz", porazka, gk.NowaGra);
-        Przycisk("Kontynuuj", porazka, gk.PoziomOdNowaZaKase);
+        gk.przyKontuuj = Przycisk("Kontynuuj", porazka, gk.PoziomOdNowaZaKase).gameObject;
         Przycisk("Pokaz Add", porazka, ads.ShowAdAndContinue);
         Przycisk("Menu", porazka, gk.Porazka);
         Tekst("Powod", porazka, string.Empty);

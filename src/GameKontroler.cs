@@ -41,7 +41,7 @@ public class GameKontroler : MonoBehaviour
     public const float SZYBKOSC_KROKU = 0.33f;
     public static float Szybkosc = 1;
 
-    GameObject przyKontuuj;
+    public GameObject przyKontuuj;
         
         
 

@@ -99,6 +99,13 @@ public class MeczTests : TestGry
         Assert.Equal("Zabrali Gałe!", Tekst("Powod"));
         Assert.True(O("DzwiekPrzegrana").GetComponent<AudioSource>().isPlaying);
         Assert.False(O("Muzyka").GetComponent<AudioSource>().isPlaying);
+
+        // The end of the run is won, and the continue button is offered even at level 0.
+        Scena("Prototyp.0.2");
+        new GameObject("KoniecBiegu").AddComponent<BoxCollider>().transform.position = O("Gracz").transform.position;
+        K("wait 0.1");
+        Assert.Equal("ZWYCIESTWO! Uratowałeś świat!", Tekst("Powod"));
+        Assert.NotNull(O("Kontynuuj"));
     }
 
     [Fact]

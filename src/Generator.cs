@@ -301,7 +301,7 @@ public class Generator : MonoBehaviour
 				{
 					if(v.z == i)
 					{
-						licz = 0;
+						licz = -1; // licz++ below brings it back to 0
 						break;
 					}
 				}
@@ -313,13 +313,14 @@ public class Generator : MonoBehaviour
 				}
 			}
 			
+			licz = 0;
 			for(float i = 4f; i > 4 - rozmiar*2; i-= 2f)
 			{
 				foreach(Vector3 v in miejscaWLini)
 				{
 					if(v.z == i)
 					{
-						licz = 0;
+						licz = -1; // licz++ below brings it back to 0
 						break;
 					}
 				}
@@ -351,7 +352,7 @@ public class Generator : MonoBehaviour
 				{
 					if(v.z == i)
 					{
-						licz = 0;
+						licz = -1; // licz++ below brings it back to 0
 						break;
 					}
 				}

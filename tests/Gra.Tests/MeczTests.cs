@@ -62,6 +62,20 @@ public class MeczTests : TestGry
         Assert.True(rzedy.Count(r => r.Length == 1) > 4);
         foreach (var jeden in new[] { "Biegacz", "Stepper", "Oracz" })
             Assert.All(rzedy, r => Assert.True(r.Count(n => n == jeden) <= 1));
+
+        // Level 10: up to four lanes a row, and an opponent joins only where its lanes are free.
+        Random.InitState(8);
+        GameKontroler.Level = 10;
+        Scena("Prototyp.0.2");
+        K("click Panel Start");
+        for (int i = 0; i < 1500 && O("Bramka") == null; i++)
+        {
+            var pasy = Object.FindObjectsOfType<Przeciwnik>().Where(p => p.name != "gwiazdka")
+                .SelectMany(p => Enumerable.Range(0, p.Rozmiar).Select(k => p.transform.position.z + 2 * k)).ToList();
+            Assert.Equal(pasy.Count, pasy.Distinct().Count());
+            foreach (var p in Object.FindObjectsOfType<Przeciwnik>()) Object.Destroy(p.gameObject);
+            Engine.Frame();
+        }
     }
 
     [Fact]

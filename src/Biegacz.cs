@@ -9,8 +9,8 @@ public class Biegacz : Przeciwnik {
 	{
 		base.Start();
 
-		// czas is the time to cover ruch units, scaled by Szybkosc.
-		czas = czas * GameKontroler.Szybkosc;
+		// czas is the time to cover ruch units, shorter as Szybkosc grows.
+		czas = czas / GameKontroler.Szybkosc;
 	}
 
 	public override void Atak()
@@ -28,7 +28,7 @@ public class Biegacz : Przeciwnik {
 
 		// Duration grows with distance: with czas 0.5 and ruch 2, moving 3 units takes 0.75 s.
 		float czasRuchu = Mathf.Abs(rotacja * czas / ruch);
-		LeanTween.moveLocalZ( gameObject, rotacja, czasRuchu).setOnComplete(KoniecRuchu);
+		LeanTween.moveLocalZ( gameObject, transform.position.z + rotacja, czasRuchu).setOnComplete(KoniecRuchu);
 		ObrucWKierunu(rotacja);
 	}
 

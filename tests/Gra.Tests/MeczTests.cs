@@ -162,6 +162,24 @@ public class MeczTests : TestGry
     }
 
     [Fact]
+    public void BiegaczBiegaOdBrzeguDoBrzeguSzybciejNaSzybszymPoziomie()
+    {
+        // Level 10 runs at twice the speed; a lane's width takes a Biegacz 0.25 s.
+        GameKontroler.Level = 10;
+        Scena("Prototyp.0.2");
+        Object.Destroy(O("Gracz").GetComponent<BoxCollider>());
+        var biegacz = Wypusc("Biegacz", 2).transform;
+        var z = new List<float>();
+        for (int i = 0; i < 30; i++)
+        {
+            K("wait 0.034");
+            z.Add(biegacz.position.z);
+        }
+        Assert.All(z, v => Assert.InRange(v, -4f, 4f));
+        Assert.Contains(z, v => Mathf.Abs(v) == 4f);
+    }
+
+    [Fact]
     public void WszystkiePrzyciskiNaCzasDajaGola()
     {
         Scena("Prototyp.0.2");

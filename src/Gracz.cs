@@ -199,14 +199,16 @@ public class Gracz : MonoBehaviour
 		{
 			if(this.transform.position.z > -GameKontroler.ZakresRuchu + 1)
 			{
-				LeanTween.move(this.gameObject, this.transform.position + new Vector3(0, 0, -2f), 0.01f * GameKontroler.Szybkosc).
+				LeanTween.move(this.gameObject, this.transform.position + new Vector3(0, 0, -2f), 0.01f / GameKontroler.Szybkosc).
 				setOnComplete(() => {KoniecKrokuWBok();});
+				krokWBok = true;
 			}
 		}
 		else if(this.transform.position.z < GameKontroler.ZakresRuchu - 1)
 		{
-			LeanTween.move(this.gameObject, this.transform.position + new Vector3(0, 0, 2f), 0.01f * GameKontroler.Szybkosc).
+			LeanTween.move(this.gameObject, this.transform.position + new Vector3(0, 0, 2f), 0.01f / GameKontroler.Szybkosc).
 			setOnComplete(() => {KoniecKrokuWBok();});
+			krokWBok = true;
 		}
 	}
 	

@@ -6,7 +6,7 @@ public class AtakujeDoPrzodu : Przeciwnik {
 	/// Re-rolls every 1 or 2 s. Below 1250 of 10000 (12.5%) it doubles degreesPerSecond and halves
 	/// it again after 1 s.
 	/// </summary>
-	public virtual void Atak()
+	public override void Atak()
 	{
 		int ilosc = 1;
 		int rand = Random.Range(0, 10000);

@@ -455,6 +455,7 @@ public class Generator : MonoBehaviour
 	public void WstrzymajGeneracje()
 	{
 		CancelInvoke("GenerujLinie");
+		CancelInvoke("GraczCzekaNaKolejnaSekcje");
 	}
 	
 	void PokazBramke()

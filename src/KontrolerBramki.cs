@@ -104,7 +104,7 @@ public class KontrolerBramki : MonoBehaviour
 			foreach(var p in przyciski)
 			{
 				// Each button takes a free escape point, so no two buttons share a target.
-				int losowyPunkt = UnityEngine.Random.Range(0, wolnePunktyUcieczki.Count-1);
+				int losowyPunkt = UnityEngine.Random.Range(0, wolnePunktyUcieczki.Count);
 				Debug.Log("Dupa: " + losowyPunkt);
 				
 				var punkt = wolnePunktyUcieczki[losowyPunkt];
@@ -131,7 +131,7 @@ public class KontrolerBramki : MonoBehaviour
 			// Random indices can repeat, so fewer buttons than intended may end up disabled.
 			for(int i=0; i < level.LiczbaPrzyciskow - level.LiczbaAktywnychPrzciskow;i++)
 			{
-				var index = UnityEngine.Random.Range(0, przyciski.Length-1);
+				var index = UnityEngine.Random.Range(0, przyciski.Length);
 				przyciski[index].SetEnabled(false);
 			}
 		}
@@ -152,7 +152,7 @@ public class KontrolerBramki : MonoBehaviour
 		{
 			Debug.Log("Punkty Ucieczki: " + wolnePunktyUcieczki.Count);
 
-			int losowyPunkt = UnityEngine.Random.Range(0, wolnePunktyUcieczki.Count-1);
+			int losowyPunkt = UnityEngine.Random.Range(0, wolnePunktyUcieczki.Count);
 			var punkt = wolnePunktyUcieczki[losowyPunkt];
 			
 			wolnePunktyUcieczki.Remove(punkt);

@@ -35,7 +35,7 @@ public class UnityAdsKontroler : MonoBehaviour
                 // cannot undo the grant.
                 GameKontroler.DodajWalutePremium(100);
                 gameKontroler.PokazStarPopup("100", "Bonus for ad!");
-                GameAnalytics.NewResourceEvent(GAResourceFlowType.Source, "Stars", 20, "Reklama", "Obejrzan");
+                GameAnalytics.NewResourceEvent(GAResourceFlowType.Source, "Stars", 100, "Reklama", "Obejrzan");
                 Debug.Log("The ad was successfully shown.");
                 break;
             case ShowResult.Skipped:
@@ -51,7 +51,7 @@ public class UnityAdsKontroler : MonoBehaviour
     }
 
     public void ShowAdAndContinue() {
-        if (Advertisement.IsReady()) {
+        if (Advertisement.IsReady(zoneID)) {
             var options = new ShowOptions
             {
                 resultCallback = HandleShowResultToContinue

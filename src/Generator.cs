@@ -297,16 +297,16 @@ public class Generator : MonoBehaviour
 			
 			for(float i = -4f; i < -4 + rozmiar*2; i+= 2f)
 			{
+				licz++; //Dodaj tam przeciwnika
 				foreach(Vector3 v in miejscaWLini)
 				{
 					if(v.z == i)
 					{
-						licz = -1; // licz++ below brings it back to 0
+						licz = 0;
 						break;
 					}
 				}
 				
-				licz++; //Dodaj tam przeciwnika
 				if(licz == rozmiar)
 				{
 					return true;
@@ -316,16 +316,16 @@ public class Generator : MonoBehaviour
 			licz = 0;
 			for(float i = 4f; i > 4 - rozmiar*2; i-= 2f)
 			{
+				licz++; //Dodaj tam przeciwnika
 				foreach(Vector3 v in miejscaWLini)
 				{
 					if(v.z == i)
 					{
-						licz = -1; // licz++ below brings it back to 0
+						licz = 0;
 						break;
 					}
 				}
 				
-				licz++; //Dodaj tam przeciwnika
 				if(licz == rozmiar)
 				{
 					return true;
@@ -348,16 +348,16 @@ public class Generator : MonoBehaviour
 					}
 				}
 				
+				licz++; //Dodaj tam przeciwnika
 				foreach(Vector3 v in miejscaWLini)
 				{
 					if(v.z == i)
 					{
-						licz = -1; // licz++ below brings it back to 0
+						licz = 0;
 						break;
 					}
 				}
 				
-				licz++; //Dodaj tam przeciwnika
 				if(licz == rozmiar)
 				{
 					return true;

@@ -64,9 +64,9 @@ public class Gracz : MonoBehaviour
 		}
 
 		spineAnim.skeleton.SetSkin(skinGracza);
-		string[] slotName = new string[] {"korpus", "gracz",  "rekaw_R", "rekaw_L" };
-		string[] sloName = new string[] {"L_spodenki", "R_spodenki",  "nogawka_L", "nogawka_R" };
-		string[] sloNa = new string[] {"R_skarpeta", "L_skarpeta" };
+		string[] koszulka = new string[] {"korpus", "gracz",  "rekaw_R", "rekaw_L" };
+		string[] spodenki = new string[] {"L_spodenki", "R_spodenki",  "nogawka_L", "nogawka_R" };
+		string[] skarpety = new string[] {"R_skarpeta", "L_skarpeta" };
 
 		//Ustaw kolory gracza
 		Kraj kraj = GameKontroler.PodajKrajGracza();
@@ -74,7 +74,7 @@ public class Gracz : MonoBehaviour
 		// Slot names must match the Spine skeleton exactly, or the slot keeps its default colour.
 		foreach(var slot in spineAnim.skeleton.slots)
 		{
-			if(Array.IndexOf(slotName, slot.data.name) != -1)
+			if(Array.IndexOf(koszulka, slot.data.name) != -1)
 			{
 				slot.SetColor(kraj.Koszulka);
 			}
@@ -82,7 +82,7 @@ public class Gracz : MonoBehaviour
 
 		foreach(var slot in spineAnim.skeleton.slots)
 		{
-			if(Array.IndexOf(sloName, slot.data.name) != -1)
+			if(Array.IndexOf(spodenki, slot.data.name) != -1)
 			{
 				slot.SetColor(kraj.Spodenki);
 			}
@@ -91,7 +91,7 @@ public class Gracz : MonoBehaviour
 
 		foreach(var slot in spineAnim.skeleton.slots)
 		{
-			if(Array.IndexOf(sloNa, slot.data.name) != -1)
+			if(Array.IndexOf(skarpety, slot.data.name) != -1)
 			{
 				slot.SetColor(kraj.Skarpetki);
 			}

@@ -8,7 +8,7 @@ public class Boisko : MonoBehaviour {
     /// <summary>
     /// Negative, so the rotation about z runs opposite to a positive angle.
     /// </summary>
-    protected float degreesPerSecond = -40.0f;
+    protected float degreesPerSecond = Stale.DEF_DEGREES_PER_SECONDS;
 
     // Use this for initialization
     void Start () {

@@ -134,7 +134,7 @@ public class GameKontroler : MonoBehaviour
        
         // Level never goes past 10. Points and multiplier are not reset, so the score carries into
         // the next level.
-        if (Level < 10) { 
+        if (Level < Stale.MAX_LEVEL) { 
             Level++;
         }
         StartCoroutine(LadujPoziomAsynchronicznie("Prototyp.0.2"));

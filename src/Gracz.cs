@@ -174,7 +174,7 @@ public class Gracz : MonoBehaviour
 		if(krokWPrzod)
 			return;
 
-		Invoke("KoniecKroku", 0.33f * GameKontroler.Szybkosc);
+		Invoke("KoniecKroku", GameKontroler.SZYBKOSC_KROKU * GameKontroler.Szybkosc);
 		krokWPrzod = true;
 	}
 

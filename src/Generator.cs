@@ -66,7 +66,7 @@ public class Generator : MonoBehaviour
 	{
 		// Based on the remaining count of the current section against the global
 		// LiczbaPrzeciwnikow. For example, 5 left of 20 gives 0.75; a value of 0 divides by zero.
-		return 1f - ((float)licznik / (float)GameKontroler.LiczbaPrzeciwnikow);
+		return 1f - ((float)licznik / GameKontroler.LiczbaPrzeciwnikow);
 	}
 
 	void Start() 
@@ -165,7 +165,7 @@ public class Generator : MonoBehaviour
 		
 				
 		// Throws if the editor test opponent and the random draw both give null.
-		GameObject tempOb = (GameObject) Instantiate(przeciwnik.gameObject);
+		GameObject tempOb = Instantiate(przeciwnik.gameObject);
 		przeciwnicyWLini.Add (tempOb);
 		
 		tempOb.transform.position = losujPozycje(przeciwnik.Rozmiar, przeciwnik.ZaczynaZBrzegu);
@@ -181,7 +181,7 @@ public class Generator : MonoBehaviour
 		
 		//Dodaj do miejsc w linii ruchy przeciwnika
 		Vector3 tempV = tempOb.transform.position;
-		float zetka = tempOb.transform.position.z;;
+		float zetka = tempOb.transform.position.z;
 		// Marks every lane the opponent covers; each lane is 2 units wide. For example, Rozmiar 2
 		// at z = -4 marks -4 and -2.
 		while(zetka < tempOb.transform.position.z + (przeciwnik.Rozmiar*2))
@@ -216,7 +216,7 @@ public class Generator : MonoBehaviour
 
 		// Star sections always spawn the star and skip the weighted draw and the slot checks.
 		if(sekcja.rodzaj == Sekcja.Rodzaj.Gwiazdki)
-			return p = gwiazdka;
+			return gwiazdka;
 
 
 		int pr = 0;

@@ -233,7 +233,6 @@ public class KontrolerBramki : MonoBehaviour
 
 	void Kontynuacja()
 	{
-		GameKontroler gameObi  = FindObjectOfType<GameKontroler>();
-		gameObi.Kontynuuj();
+		FindObjectOfType<GameKontroler>().Kontynuuj();
 	}
 }

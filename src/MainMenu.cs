@@ -11,14 +11,9 @@ public class MainMenu : MonoBehaviour {
 	void Start()
 	{
 
-		GameObject o = GameObject.Find ("WybierzFlage");
-		Image i = o.GetComponent<Image> ();
-
-		i.sprite = GameKontroler.PodajFlageKraju ();
+		GameObject.Find ("WybierzFlage").GetComponent<Image> ().sprite = GameKontroler.PodajFlageKraju ();
 
 		gameKon = FindObjectOfType<GameKontroler>();
-
-		string jezyk = Application.systemLanguage.ToString();
 
 		GameAnalyticsSDK.GameAnalytics.NewDesignEvent("MainMenu");
 
@@ -76,8 +71,7 @@ public class MainMenu : MonoBehaviour {
 	public void UstawPoziomGryIGraj()
 	{
 
-		int v = GameObject.Find ("ListaPoziomow").GetComponent<Dropdown> ().value;
-		GameKontroler.Level  = v;
+		GameKontroler.Level = GameObject.Find ("ListaPoziomow").GetComponent<Dropdown> ().value;
 
 		gameKon.PoziomOdNowa ();
 	}

@@ -25,7 +25,7 @@ public class GameKontroler : MonoBehaviour
 
     //Dodatkowe obiekty pokazywane na poszczegolnych poziomach
     public GameObject infoPopup;
-    GameObject p;
+    GameObject aktywnyPopup;
     public GameObject goalPopup;
     public GameObject starPopup;
     public GameObject pointsPopup;
@@ -479,9 +479,9 @@ public class GameKontroler : MonoBehaviour
         pokazPopup(starPopup, "+" + punkty, opis ,null);
         // Starts at zero scale so the popup grows in while spinning two full turns over one
         // second.
-        p.transform.localScale = new Vector3(0, 0, 0);
-        LeanTween.rotate(p, new Vector3(0, 0, 720), 1f);
-        LeanTween.scale(p, new Vector3(1, 1, 1), 1f);
+        aktywnyPopup.transform.localScale = new Vector3(0, 0, 0);
+        LeanTween.rotate(aktywnyPopup, new Vector3(0, 0, 720), 1f);
+        LeanTween.scale(aktywnyPopup, new Vector3(1, 1, 1), 1f);
        
         StartCoroutine(UkryjPointsPopup());
     }
@@ -491,10 +491,10 @@ public class GameKontroler : MonoBehaviour
     public void PokazGoalPopup()
     {
         pokazPopup(goalPopup, string.Empty, string.Empty,null);
-        p.transform.localScale = new Vector3(0, 0, 0);
+        aktywnyPopup.transform.localScale = new Vector3(0, 0, 0);
         
-        LeanTween.scale(p, new Vector3(1, 1, 1), 1f);
-        LeanTween.rotateLocal(p, new Vector3(0, 0, 720) , 1f);
+        LeanTween.scale(aktywnyPopup, new Vector3(1, 1, 1), 1f);
+        LeanTween.rotateLocal(aktywnyPopup, new Vector3(0, 0, 720) , 1f);
         StartCoroutine(UkryjGoalsPopup());
 
     }
@@ -502,29 +502,29 @@ public class GameKontroler : MonoBehaviour
     public void PokazPointsPopup(string punkty, Kraj kraj)
     {
         pokazPopup(pointsPopup, "+" + punkty, string.Empty, kraj);
-        p.transform.localScale = new Vector3(0, 0, 0);
-        LeanTween.rotate(p, new Vector3(0, 0, 720), 1f);
-        LeanTween.scale(p, new Vector3(1, 1, 1), 1f);
+        aktywnyPopup.transform.localScale = new Vector3(0, 0, 0);
+        LeanTween.rotate(aktywnyPopup, new Vector3(0, 0, 720), 1f);
+        LeanTween.scale(aktywnyPopup, new Vector3(1, 1, 1), 1f);
         StartCoroutine(UkryjPointsPopup());
     }
 
 
     private void pokazPopup(GameObject popup, string punkty, string opis, Kraj kraj ) {
         GameObject canvas = GameObject.Find("Canvas");
-        // Only one popup exists at a time. While p is set, a new request is ignored and the
-        // caller's tweens act on the popup already shown. Without a Canvas, p stays null and
-        // callers that touch it throw.
-        if (canvas != null && p == null)
+        // Only one popup exists at a time. While aktywnyPopup is set, a new request is ignored and
+        // the caller's tweens act on the popup already shown. Without a Canvas, aktywnyPopup stays
+        // null and callers that touch it throw.
+        if (canvas != null && aktywnyPopup == null)
         {
-            p =
+            aktywnyPopup =
                 Instantiate(popup);
 
             // False keeps the prefab's local layout relative to the canvas instead of its world
             // position.
-            p.transform.SetParent(canvas.transform, false);
+            aktywnyPopup.transform.SetParent(canvas.transform, false);
 
             Transform tp;
-            tp = p.transform.FindChild("Text");
+            tp = aktywnyPopup.transform.FindChild("Text");
             if (tp != null)
             {
                 Text txt = tp.GetComponentInChildren<Text>();
@@ -533,7 +533,7 @@ public class GameKontroler : MonoBehaviour
                     txt.text = punkty;
                 }
             }
-            tp = p.transform.FindChild("Opis");
+            tp = aktywnyPopup.transform.FindChild("Opis");
             if (tp != null)
             {
                 Text description = tp.GetComponentInChildren<Text>();
@@ -545,7 +545,7 @@ public class GameKontroler : MonoBehaviour
 
             if (kraj != null)
             {
-                Image fp = p.GetComponent<Image>();
+                Image fp = aktywnyPopup.GetComponent<Image>();
                 fp.sprite = kraj.Flaga;
             }
 
@@ -558,10 +558,10 @@ public class GameKontroler : MonoBehaviour
     {
       
         yield return new WaitForSeconds(1);
-        // Fades over 3 seconds, then UsunPopup clears p so the next popup can appear.
-        LeanTween.alpha(p.transform as RectTransform, 0f, 3F).onComplete = UsunPopup;
+        // Fades over 3 seconds, then UsunPopup clears aktywnyPopup so the next popup can appear.
+        LeanTween.alpha(aktywnyPopup.transform as RectTransform, 0f, 3F).onComplete = UsunPopup;
 
-        Text textComp = p.GetComponentInChildren<Text>();
+        Text textComp = aktywnyPopup.GetComponentInChildren<Text>();
         LeanTween.alphaText(textComp.gameObject.transform as RectTransform, 0f, 3F);
 
     }
@@ -569,10 +569,10 @@ public class GameKontroler : MonoBehaviour
     IEnumerator UkryjGoalsPopup()
     {
         yield return new WaitForSeconds(3);
-        LeanTween.scale(p, new Vector3(0, 0, 0), 1f).setOnComplete(o => Destroy((GameObject)o), p);
-        LeanTween.rotate(p, new Vector3(0, 0, -720), 1f);
+        LeanTween.scale(aktywnyPopup, new Vector3(0, 0, 0), 1f).setOnComplete(o => Destroy((GameObject)o), aktywnyPopup);
+        LeanTween.rotate(aktywnyPopup, new Vector3(0, 0, -720), 1f);
         // Released at once, so the goal panel's popups show while this one shrinks.
-        p = null;
+        aktywnyPopup = null;
         // A MeczKontroler must be in the scene, or this throws.
         MeczKontroler mecz = FindObjectOfType<MeczKontroler>();
         mecz.PokazPanelGola();
@@ -585,7 +585,7 @@ public class GameKontroler : MonoBehaviour
     IEnumerator UkryjPointsPopup()
     {
         yield return new WaitForSeconds(1);
-        ParticleSystem particle = p.GetComponentInChildren<ParticleSystem>();
+        ParticleSystem particle = aktywnyPopup.GetComponentInChildren<ParticleSystem>();
         if (particle != null) {
             particle.Emit(50);
         }
@@ -595,14 +595,14 @@ public class GameKontroler : MonoBehaviour
             particle.gameObject.SetActive(false);
         }
 
-        LeanTween.rotate(p, new Vector3(0, 0, -720), 1f).onComplete = UsunPopup;
-        LeanTween.scale(p, new Vector3(0, 0, 0), 1f);
+        LeanTween.rotate(aktywnyPopup, new Vector3(0, 0, -720), 1f).onComplete = UsunPopup;
+        LeanTween.scale(aktywnyPopup, new Vector3(0, 0, 0), 1f);
     }
 
     void UsunPopup()
     {
-        Destroy(p);
-        p = null;
+        Destroy(aktywnyPopup);
+        aktywnyPopup = null;
     }
 
     #endregion

@@ -147,8 +147,8 @@ public class KontrolerBramki : MonoBehaviour
 
 	public void PoruszajDalej(object p)
 	{
-		SzybkiPrzycisk przyscik = p as SzybkiPrzycisk;
-		if(przyscik != null)
+		SzybkiPrzycisk przycisk = p as SzybkiPrzycisk;
+		if(przycisk != null)
 		{
 			Debug.Log("Punkty Ucieczki: " + wolnePunktyUcieczki.Count);
 
@@ -158,15 +158,15 @@ public class KontrolerBramki : MonoBehaviour
 			wolnePunktyUcieczki.Remove(punkt);
 			// The button's old target goes back into the free pool after the new one is taken, so
 			// the pool size stays the same.
-			wolnePunktyUcieczki.Add(przyscik.punkDocelowy);
+			wolnePunktyUcieczki.Add(przycisk.punkDocelowy);
 			
 			
-			przyscik.punkDocelowy = punkt;
+			przycisk.punkDocelowy = punkt;
 			
-			float d = Vector3.Distance(przyscik.gameObject.transform.position, punkt.transform.position);
+			float d = Vector3.Distance(przycisk.gameObject.transform.position, punkt.transform.position);
 			
 			
-			LeanTween.move(przyscik.gameObject, punkt.transform.position,d/level.SzybkoscRuchu).setOnComplete( (object v) =>
+			LeanTween.move(przycisk.gameObject, punkt.transform.position,d/level.SzybkoscRuchu).setOnComplete( (object v) =>
            		{
           				PoruszajDalej(v);
          			}, p);

@@ -21,10 +21,10 @@ public class ManipulatorKamera : MonoBehaviour {
         // The camera follows the player's z only. It snaps when within 0.2, and otherwise moves
         // 1x, 2x or 4x PREDKOSC_PODAZANIA per frame, depending on the distance (past 2.1 and past
         // 4.1).
-        float x = Mathf.Abs(LokacjaKameryZaGraczem.transform.position.z - transform.position.z);
+        float odleglosc = Mathf.Abs(LokacjaKameryZaGraczem.transform.position.z - transform.position.z);
         if (LokacjaKameryZaGraczem.transform.position.z != transform.position.z)
         {
-            if (x < 0.2)
+            if (odleglosc < 0.2)
             {
                 Vector3 pos = transform.position;
                 pos.z = LokacjaKameryZaGraczem.transform.position.z;
@@ -33,12 +33,12 @@ public class ManipulatorKamera : MonoBehaviour {
             else
             {
                 float skok  = PREDKOSC_PODAZANIA;
-                if(x>2.1f)
+                if(odleglosc>2.1f)
                 {
                     skok+=PREDKOSC_PODAZANIA;
                 }
 
-                if (x > 4.1f)
+                if (odleglosc > 4.1f)
                 {
                     skok += PREDKOSC_PODAZANIA * 2f;
                 }

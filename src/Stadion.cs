@@ -3,7 +3,7 @@ using UnityEngine;
 public class Stadion : MonoBehaviour {
 
     public Vector3 konPozycja;
-    private Generator generator; // referencja do generatora by pobraæ postêp (budowy linii pocz i kon)
+    private Generator generator; // referencja do generatora by pobrać postęp (budowy linii pocz i kon)
     private Vector3 poczPozycja; 
 
     // Use this for initialization
@@ -13,7 +13,7 @@ public class Stadion : MonoBehaviour {
         poczPozycja = transform.position;
         // From here on konPozycja holds the offset from the start spot, so a progress of 0 leaves
         // the stadium at the start and 1 puts it on the editor target.
-        konPozycja = konPozycja - poczPozycja; // ustawiamy pozycjê dzia³ania skryptu od suwaka w edytorze
+        konPozycja = konPozycja - poczPozycja; // ustawiamy pozycję działania skryptu od suwaka w edytorze
     }
 
     // Update is called once per frame
